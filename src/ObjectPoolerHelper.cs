@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ObjectPoolerHelper : MonoBehaviour 
+{
+	public bool used;
+}
