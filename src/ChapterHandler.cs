@@ -22,7 +22,7 @@ public class ChapterHandler: MonoBehaviour {
     }
 
     void HandleLoadLevelEvent(SystemEvents.LevelLoadEventType type, string name) {
-        if(type == SystemEvents.LevelLoadEventType.Loaded)
+        if(type == SystemEvents.LevelLoadEventType.Completed)
         {
             // Background and audio are rebuilt only when the tracked chapter differs, so reloading
             // a level in the same chapter keeps them.

@@ -149,7 +149,7 @@ public class InputManager : MonoBehaviour
   
 	private void Update ()
 	{
-    if(gameState == GameEvents.GameState.PlayMode || gameState == GameEvents.GameState.PuzzleMode)
+    if(gameState == GameEvents.GameState.Playing || gameState == GameEvents.GameState.PuzzleMode)
     {
       if(inputEnabled || cancelableBlockerActive)
       {
@@ -197,7 +197,7 @@ public class InputManager : MonoBehaviour
         if(isTouching && Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Ended || Input.GetMouseButtonUp(0))
         {
           isTouching = false;
-          if(!isDragging && targetRoom != null && gameState == GameEvents.GameState.PlayMode)
+          if(!isDragging && targetRoom != null && gameState == GameEvents.GameState.Playing)
           {
             bool foundCollectable = false;
 
@@ -295,7 +295,7 @@ public class InputManager : MonoBehaviour
       }
     }
 
-    if(gameState == GameEvents.GameState.PlayMode)
+    if(gameState == GameEvents.GameState.Playing)
     {
       if(Input.GetKeyDown(KeyCode.N))
       {
@@ -315,7 +315,7 @@ public class InputManager : MonoBehaviour
 
 		if(Input.GetKeyUp(KeyCode.Escape))
 		{
-			if(gameState != GameEvents.GameState.PlayMode)
+			if(gameState != GameEvents.GameState.Playing)
 			{
 				GameEvents.EscapePressedEvent();
 			}
@@ -327,7 +327,7 @@ public class InputManager : MonoBehaviour
 
 		if(Input.GetKeyUp(KeyCode.Menu))
 		{
-			if(gameState != GameEvents.GameState.PlayMode)
+			if(gameState != GameEvents.GameState.Playing)
 			{
 				GameEvents.MenuPressedEvent();
 			}
