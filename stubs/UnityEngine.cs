@@ -11,7 +11,12 @@ using System.Reflection;
 namespace UnityEngine {
 	public class Object {
 		internal bool destroyed;
-		public string name = string.Empty;
+		string _name = string.Empty;
+
+		public virtual string name {
+			get { return _name; }
+			set { _name = value; }
+		}
 
 		public static implicit operator bool(Object o) { return !ReferenceEquals(o, null) && !o.destroyed; }
 		public static bool operator ==(Object a, Object b) {
@@ -43,13 +48,15 @@ namespace UnityEngine {
 		}
 
 		public static T FindObjectOfType<T>() where T : Object {
+			return FindObjectsOfType<T>().FirstOrDefault();
+		}
+
+		public static T[] FindObjectsOfType<T>() where T : Object {
+			List<T> found = new List<T>();
 			foreach (GameObject go in Engine.objects.ToArray()) {
-				if (!go.activeInHierarchy) continue;
-				foreach (Component c in go.components) {
-					if (c is T t) return t;
-				}
+				if (go.activeInHierarchy) found.AddRange(go.components.OfType<T>());
 			}
-			return null;
+			return found.ToArray();
 		}
 	}
 
@@ -98,6 +105,10 @@ namespace UnityEngine {
 
 		internal static void AddCoroutine(Coroutine co) {
 			coroutines.Add(co);
+		}
+
+		internal static void StopCoroutines(MonoBehaviour owner) {
+			coroutines.RemoveAll(co => co.owner == owner);
 		}
 
 		internal static void RemoveCoroutine(Coroutine co) {
@@ -199,10 +210,10 @@ namespace UnityEngine {
 		}
 
 		static void CopyFields(Component from, Component to, Dictionary<Object, Object> map) {
-			for (Type t = from.GetType(); t != typeof(Component); t = t.BaseType) {
+			if (from is Behaviour b) ((Behaviour)to).enabled = b.enabled;
+			for (Type t = from.GetType(); t != typeof(Component) && t != typeof(Behaviour); t = t.BaseType) {
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
 					if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null && t.Assembly != typeof(Engine).Assembly) continue;
-					if (f.IsNotSerialized && t.Assembly != typeof(Engine).Assembly) continue;
 					f.SetValue(to, Remap(f.GetValue(from), map));
 				}
 			}
@@ -211,7 +222,7 @@ namespace UnityEngine {
 		static object Remap(object value, Dictionary<Object, Object> map) {
 			if (value is Object o && map.TryGetValue(o, out Object mapped)) return mapped;
 			if (value is Material m) return new Material(m);
-			if (value is Array a && a.GetType().GetElementType().IsSubclassOf(typeof(Object))) {
+			if (value is Array a) {
 				Array copy = (Array)a.Clone();
 				for (int i = 0; i < copy.Length; i++) copy.SetValue(Remap(copy.GetValue(i), map), i);
 				return copy;
@@ -231,7 +242,6 @@ namespace UnityEngine {
 			Type transformType = componentTypes.Contains(typeof(RectTransform)) ? typeof(RectTransform) : typeof(Transform);
 			Transform tr = (Transform)Activator.CreateInstance(transformType);
 			tr.gameObject = this;
-			tr.name = name;
 			components.Add(tr);
 			Engine.Register(this);
 			foreach (Type t in componentTypes) {
@@ -283,7 +293,6 @@ namespace UnityEngine {
 		public Component AddComponent(Type type) {
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.gameObject = this;
-			c.name = name;
 			components.Add(c);
 			if (c is Behaviour b && activeInHierarchy && !Engine.loading) b.Wake();
 			return c;
@@ -292,6 +301,7 @@ namespace UnityEngine {
 
 	public class Component : Object {
 		public GameObject gameObject { get; internal set; }
+		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 		public Transform transform { get { return gameObject.transform; } }
 		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 
@@ -357,8 +367,8 @@ namespace UnityEngine {
 			return co;
 		}
 
-		public void StopCoroutine(Coroutine routine) {
-			if (routine != null) Engine.RemoveCoroutine(routine);
+		public void StopAllCoroutines() {
+			Engine.StopCoroutines(this);
 		}
 	}
 
@@ -596,10 +606,21 @@ namespace UnityEngine {
 
 	public class Renderer : Component {
 		Material[] _materials = { new Material() };
+		bool instanced;
 
+		/// <summary>As in Unity, the first read gives this renderer a copy of its own.</summary>
 		public Material material {
-			get { return _materials[0]; }
-			set { _materials[0] = value; }
+			get {
+				if (!instanced) {
+					instanced = true;
+					_materials[0] = new Material(_materials[0]);
+				}
+				return _materials[0];
+			}
+			set {
+				_materials[0] = value;
+				instanced = false;
+			}
 		}
 
 		public Material[] materials {

@@ -9,10 +9,15 @@ namespace UnityEngine.SceneManagement {
 		public string name;
 	}
 
+	public enum LoadSceneMode { Single, Additive }
+
 	public static class SceneManager {
 		static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
 		static string active = string.Empty;
 		static string pending;
+
+		/// <summary>Raised once a loaded scene's objects are awake, before their Start.</summary>
+		public static event Events.UnityAction<Scene, LoadSceneMode> sceneLoaded;
 
 		/// <summary>Makes a scene loadable by name; the builder creates its objects.</summary>
 		public static void Register(string name, Action builder) { builders[name] = builder; }
@@ -39,6 +44,7 @@ namespace UnityEngine.SceneManagement {
 			} finally {
 				Engine.FinishLoading();
 			}
+			if (sceneLoaded != null) sceneLoaded(GetActiveScene(), LoadSceneMode.Single);
 		}
 	}
 }
