@@ -66,7 +66,7 @@ public static class GameScenes
 		MakeButton("Achievements", ui.HUD.transform, () => GameServicesManager.instance.ShowGameService());
 		ui.settingsButton = MakeButton("Settings", canvas, ui.ShowSettings).gameObject;
 
-		MainMenuSettings settings = Make("Settings", canvas, typeof(RectTransform), typeof(Image)).AddComponent<MainMenuSettings>();
+		MainMenuSettings settings = Make("SettingsScreen", canvas, typeof(RectTransform), typeof(Image)).AddComponent<MainMenuSettings>();
 		settings.settingsHider = Hider(settings.gameObject);
 		settings.settingsHider.image = settings.GetComponent<Image>();
 		settings.hiders = new UIHider[0];
