@@ -32,6 +32,11 @@ public abstract class Play : IDisposable
 		UnityPurchasing.payNextPurchase = false;
 		typeof(IAPManager).GetField("m_StoreController", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		PlayGamesPlatform.Instance.signInFails = false;
+		PlayGamesPlatform.Instance.authenticated = false;
+		foreach (GameServicesManager kept in UnityEngine.Object.FindObjectsOfType<GameServicesManager>())
+		{
+			UnityEngine.Object.Destroy(kept.gameObject);
+		}
 		PlayGamesPlatform.Instance.unlocked.Clear();
 		Defines.showDebugMenu = false;
 		TrackingManager.tracker.currChapter = 0;
