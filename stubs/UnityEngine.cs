@@ -324,8 +324,6 @@ namespace UnityEngine {
 			}
 		}
 
-		public bool isActiveAndEnabled { get { return live; } }
-
 		internal void Wake() {
 			if (!awoken) {
 				awoken = true;
@@ -415,7 +413,7 @@ namespace UnityEngine {
 		}
 	}
 
-	public class Transform : Component, IEnumerable {
+	public class Transform : Component {
 		Transform _parent;
 		internal readonly List<Transform> children = new List<Transform>();
 		public Vector3 localPosition;
@@ -434,8 +432,6 @@ namespace UnityEngine {
 		}
 
 		public Transform root { get { return _parent == null ? this : _parent.root; } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
 
 		public Vector3 lossyScale {
 			get { return _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale); }
@@ -465,8 +461,6 @@ namespace UnityEngine {
 		public Transform Find(string childName) {
 			return children.FirstOrDefault(c => c.name == childName);
 		}
-
-		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 	}
 
 	public class RectTransform : Transform {
@@ -486,7 +480,6 @@ namespace UnityEngine {
 	}
 
 	public sealed class Camera : Behaviour {
-		public bool orthographic = true;
 		public float orthographicSize = 6f;
 
 		public static Camera main {
@@ -531,8 +524,6 @@ namespace UnityEngine {
 
 	public struct RaycastHit {
 		public Collider collider;
-		public Vector3 point;
-		public float distance;
 		public Transform transform { get { return collider.transform; } }
 	}
 
@@ -558,7 +549,7 @@ namespace UnityEngine {
 					Vector3 mid = go.transform.position + box.center;
 					if (Slab(ray, mid - half, mid + half, out float dist) && dist < best) {
 						best = dist;
-						hitInfo = new RaycastHit { collider = box, distance = dist, point = ray.origin + ray.direction * dist };
+						hitInfo = new RaycastHit { collider = box };
 					}
 				}
 			}

@@ -108,6 +108,5 @@ namespace UnityEngine {
 		public static int RoundToInt(float f) { return (int)Math.Round(f, MidpointRounding.ToEven); }
 		public static float Ceil(float f) { return (float)Math.Ceiling(f); }
 		public static float Repeat(float t, float length) { return Clamp(t - (float)Math.Floor(t / length) * length, 0f, length); }
-		public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
 	}
 }
