@@ -20,7 +20,7 @@ public class LevelPackPanel : UIPanel
 		Hide(0f);
 	}
 
-	public void Show(bool blockInput = true)
+	public new void Show(bool blockInput = true)
 	{
 		if (blockInput)
 		{
