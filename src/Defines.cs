@@ -5,8 +5,7 @@ public static class Defines
 {
 	public enum debugTypes
 	{
-		debugMenu,
-		genericDebugObjects
+		debugMenu
 	}
 
 	public const int levelsPerChapters = 15;

@@ -52,7 +52,7 @@ public class LevelManager : MonoBehaviour
 	}
 
 	#region level file
-	public static List<LevelData> Levels
+	static List<LevelData> Levels
 	{
 		get
 		{
@@ -134,8 +134,8 @@ public class LevelManager : MonoBehaviour
 				{
 					room.walls[side] = token.Contains(Room.sideNames[side]) ? WallData.State.Open : WallData.State.Closed;
 				}
-				room.item = token.Contains("e") ? ItemData.Type.Exit : ItemData.Type.None;
-				room.collectible.SetActive(token.Contains("c"));
+				room.item = token.Contains("e") ? ItemData.Type.Exit : token.Contains("c") ? ItemData.Type.Collectible : ItemData.Type.None;
+				room.collectible.SetActive(room.item == ItemData.Type.Collectible);
 				if (token.Contains("s"))
 				{
 					startRoom = room;

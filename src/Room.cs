@@ -40,7 +40,7 @@ public class Room : MonoBehaviour
 
 	public bool hasCollectible
 	{
-		get { return collectible != null && collectible.activeSelf; }
+		get { return item == ItemData.Type.Collectible; }
 	}
 
 	public Vector2 Offset

@@ -12,10 +12,10 @@ namespace UnityEngine.Purchasing.Extension {
 }
 
 namespace UnityEngine.Purchasing {
-	public enum ProductType { Consumable, NonConsumable, Subscription }
-	public enum PurchaseProcessingResult { Complete, Pending }
-	public enum PurchaseFailureReason { PurchasingUnavailable, PaymentDeclined, UserCancelled, Unknown }
-	public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
+	public enum ProductType { Consumable }
+	public enum PurchaseProcessingResult { Complete }
+	public enum PurchaseFailureReason { PaymentDeclined }
+	public enum InitializationFailureReason { PurchasingUnavailable }
 
 	public interface IStoreListener {
 		void OnInitialized(IStoreController controller, IExtensionProvider extensions);
@@ -43,7 +43,6 @@ namespace UnityEngine.Purchasing {
 	public class ProductDefinition {
 		public string id;
 		public string storeSpecificId;
-		public ProductType type;
 	}
 
 	public class ProductMetadata {
@@ -89,7 +88,7 @@ namespace UnityEngine.Purchasing {
 
 		public ConfigurationBuilder AddProduct(string id, ProductType type, IDs storeIDs) {
 			string specific = storeIDs.TryGetValue(GooglePlay.Name, out string android) ? android : id;
-			products.Add(new ProductDefinition { id = id, storeSpecificId = specific, type = type });
+			products.Add(new ProductDefinition { id = id, storeSpecificId = specific });
 			return this;
 		}
 	}

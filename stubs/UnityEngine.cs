@@ -686,9 +686,9 @@ namespace UnityEngine {
 		}
 	}
 
-	public enum KeyCode { None, B, L, N, R, Escape, Menu, LeftShift }
+	public enum KeyCode { B, L, N, R, Escape, Menu, LeftShift }
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Stationary, Ended }
 
 	public struct Touch {
 		public Vector2 position;
@@ -725,7 +725,7 @@ namespace UnityEngine {
 		}
 
 		internal static void EndFrame() {
-			if (touches.Count > 0 && (touches[0].phase == TouchPhase.Ended || touches[0].phase == TouchPhase.Canceled)) touches.Clear();
+			if (touches.Count > 0 && touches[0].phase == TouchPhase.Ended) touches.Clear();
 			down.Clear();
 			up.Clear();
 		}
@@ -745,11 +745,11 @@ namespace UnityEngine {
 		}
 	}
 
-	public enum RuntimePlatform { LinuxPlayer, IPhonePlayer, OSXPlayer, Android }
+	public enum RuntimePlatform { LinuxPlayer, IPhonePlayer, OSXPlayer }
 
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
-	public enum DeviceOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight }
+	public enum DeviceOrientation { Unknown }
 
 	public static class Application {
 		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
