@@ -166,6 +166,7 @@ namespace UnityEngine {
 				if (b.live) b.Disable();
 				if (b.awoken) b.Call("OnDestroy");
 			}
+			coroutines.RemoveAll(co => co.owner == c);
 			c.destroyed = true;
 			c.gameObject.components.Remove(c);
 		}
