@@ -3,7 +3,6 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The HUD's hint button: spends a hint and shows the route to the exit until the next walk ends.
-/// With no hints left it opens the store.
 /// </summary>
 public class HintUIManager : MonoBehaviour
 {
@@ -48,7 +47,7 @@ public class HintUIManager : MonoBehaviour
 
 		if (HintManager.GetHints() <= 0)
 		{
-			UIEvents.UIStateEvent(UIEvents.UIState.storeScreenShowing);
+			Debug.Log("No hints left");
 			return;
 		}
 
