@@ -252,6 +252,9 @@ public class LevelTests : Play
 	[Fact]
 	public void AHintIsSpentAndAWrongRoomRefused()
 	{
+		Click("Hint");
+		Assert.Contains("No hints left", Log);
+		Assert.Equal(UIEvents.UIState.hudShowing, Defines.uiState);
 		HintManager.AddHints(1);
 		Assert.Equal("1", Text("HintCount"));
 		Click("Hint");
