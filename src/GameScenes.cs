@@ -89,7 +89,7 @@ public static class GameScenes
 		settings.languagePanel = SubPanel("LanguagePanel", settings.transform, "LanguageClose", settings.HideLanguage);
 		settings.languagePanel.gameObject.SetActive(false);
 		settings.shopPanel = SubPanel("ShopPanel", settings.transform, "ShopClose", settings.HideShop);
-		MakeShop(settings.shopPanel.gameObject, iap).mainMenu = settings;
+		MakeShop(settings.shopPanel.gameObject, settings.shopPanel.transform, iap).mainMenu = settings;
 
 		MainMenuDebugPanel debug = Panel<MainMenuDebugPanel>("DebugPanel", settings.transform);
 		debug.stateLabel = Label("DebugState", debug.transform);
@@ -164,6 +164,7 @@ public static class GameScenes
 		movesCounter.label = Label("MovesLabel", movesCounter.transform);
 		movesCounter.numMesh = Add<NumberMesh>("MovesMesh", movesCounter.transform);
 		movesCounter.numMesh.digits = new[] { Add<MeshRenderer>("Tens", movesCounter.numMesh.transform), Add<MeshRenderer>("Ones", movesCounter.numMesh.transform) };
+		ui.movesCounter = movesCounter;
 		ActiveBlockersLabel blockers = Add<ActiveBlockersLabel>("BlockersLabel", ui.HUD.transform);
 		blockers.label = blockers.gameObject.AddComponent<Text>();
 		blockers.gameObject.SetActive(false);
@@ -197,7 +198,7 @@ public static class GameScenes
 		pause.qualityToggleButton = QualityToggle(panel, pause.ToggleQuality);
 		pause.storeMenuPanel = Panel<UIPanel>("StorePanel", pause.transform);
 		pause.shopHolder = Make("Shop", pause.transform, typeof(RectTransform));
-		MakeShop(pause.shopHolder, iap).pauseScreen = pause;
+		MakeShop(pause.gameObject, pause.shopHolder.transform, iap).pauseScreen = pause;
 		MakeButton("ShopClose", pause.shopHolder.transform, pause.CloseShop);
 		pause.debugScreenHolder = Make("DebugScreen", pause.transform, typeof(RectTransform));
 		Button debugClose = MakeButton("DebugClose", pause.debugScreenHolder.transform, pause.CloseDebugMenu);
@@ -222,12 +223,6 @@ public static class GameScenes
 			star.flasher = Add<Image>("Flasher", star.transform);
 			result.stars[i] = star;
 		}
-		StarMesh starMesh = Add<StarMesh>("StarMesh", holder);
-		starMesh.starImage = starMesh.gameObject.AddComponent<Image>();
-		starMesh.fullStar = new Sprite { name = "FullStar" };
-		starMesh.emptyStar = new Sprite { name = "EmptyStar" };
-		starMesh.fullStarMesh = Make("FullStarMesh", starMesh.transform, typeof(MeshRenderer));
-		starMesh.emptyStarMesh = Make("EmptyStarMesh", starMesh.transform, typeof(MeshRenderer));
 		result.saveReplayDataButton = MakeButton("SaveReplay", holder, result.SaveReplayData).gameObject;
 		result.saveReplayWarningLabel = Label("ReplayWarning", holder, "Replay data exists").gameObject;
 		result.cubeChar = Add<CubeCharResultScreenAnim>("CubeChar", holder);
@@ -266,16 +261,16 @@ public static class GameScenes
 		return iap;
 	}
 
-	static ShopUIManager MakeShop(GameObject holder, IAPManager iap)
+	static ShopUIManager MakeShop(GameObject host, Transform holder, IAPManager iap)
 	{
-		ShopUIManager shop = holder.AddComponent<ShopUIManager>();
+		ShopUIManager shop = host.AddComponent<ShopUIManager>();
 		shop.IAPManager = iap;
-		shop.currentHintLabel = Label("HintsOwned", holder.transform);
-		shop.blocker = Panel<SceneBlocker>("ShopBlocker", holder.transform);
+		shop.currentHintLabel = Label("HintsOwned", holder);
+		shop.blocker = Panel<SceneBlocker>("ShopBlocker", holder);
 		shop.blocker.gameObject.SetActive(false);
-		MakeHintButton("BuyHints", holder.transform, "hints_5", 5);
-		MakeHintButton("WatchAd", holder.transform, "AD", 1);
-		MakeButton("Restore", holder.transform, iap.RestorePurchases);
+		MakeHintButton("BuyHints", holder, "hints_5", 5);
+		MakeHintButton("WatchAd", holder, "AD", 1);
+		MakeButton("Restore", holder, iap.RestorePurchases);
 		return shop;
 	}
 

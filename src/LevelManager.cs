@@ -20,7 +20,7 @@ public class LevelManager : MonoBehaviour
 	public GameObject roomPrefab;
 	public GameObject characterPrefab;
 	public Transform levelHolder;
-	public float levelCompleteDelay = 1f;
+	public float levelCompleteDelay = 2.5f;
 
 	private static List<LevelData> levels;
 	private LevelData currLevel;

@@ -4,6 +4,11 @@ using UnityEngine.UI;
 public class StarHolder : MonoBehaviour {
 
 	public Text totalStarsLabel;
+	float originX;
+
+	void Awake () {
+		originX = GetComponent<RectTransform> ().anchoredPosition.x;
+	}
 
 	void Start () {
 		
@@ -14,9 +19,7 @@ public class StarHolder : MonoBehaviour {
 		totalStarsLabel.text = stars.ToString ();
 		RectTransform rectT = GetComponent<RectTransform> ();
 		Vector2 pos = rectT.anchoredPosition;
-		// Shift is cumulative: each call moves the badge again from its current position, not from
-		// a fixed origin.
-		pos.x += (93 - Mathf.Round (totalStarsLabel.preferredWidth));
+		pos.x = originX + (93 - Mathf.Round (totalStarsLabel.preferredWidth));
 		rectT.anchoredPosition = pos;
 	}
 }

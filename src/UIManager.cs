@@ -9,15 +9,18 @@ public class UIManager : MonoBehaviour
 	public GameObject resultScreen;
 	public LoadingFader fader;
 	public PopupManager popupManager;
+	public NumberRenderer movesCounter;
 
 	void OnEnable()
 	{
 		GameEvents.gameStateEvent += HandleGameStateEvent;
+		GameEvents.onMovesUpdatedEvent += HandleMovesUpdatedEvent;
 	}
 
 	void OnDisable()
 	{
 		GameEvents.gameStateEvent -= HandleGameStateEvent;
+		GameEvents.onMovesUpdatedEvent -= HandleMovesUpdatedEvent;
 	}
 
 	void Awake()
@@ -64,6 +67,11 @@ public class UIManager : MonoBehaviour
 			break;
 		}
 		InputEvents.BlockInputEvent(false, "UIManager", "HandleGameStateEvent :: " + state);
+	}
+
+	void HandleMovesUpdatedEvent(int moves, bool atExit, bool reset)
+	{
+		movesCounter.Number = moves;
 	}
 
 	void OnDestroy()

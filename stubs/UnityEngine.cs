@@ -223,6 +223,7 @@ namespace UnityEngine {
 		static object Remap(object value, Dictionary<Object, Object> map) {
 			if (value is Object o && map.TryGetValue(o, out Object mapped)) return mapped;
 			if (value is Material m) return new Material(m);
+			if (value is Mesh mesh) return new Mesh { name = mesh.name, uv = (Vector2[])mesh.uv.Clone() };
 			if (value is Array a) {
 				Array copy = (Array)a.Clone();
 				for (int i = 0; i < copy.Length; i++) copy.SetValue(Remap(copy.GetValue(i), map), i);

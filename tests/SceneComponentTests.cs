@@ -20,11 +20,12 @@ public class SceneComponentTests : Play
 		Assert.Equal(new Vector2(2f, 0f), front.GetComponent<MeshFilter>().mesh.uv[1]);
 		Assert.NotEqual(Vector2.zero, background.middleRenderQueue.GetComponent<MeshRenderer>().materials[0].GetTextureOffset("_MainTex"));
 
-		GameEvents.ExitReachedEvent();
-		Wait(2.5f);
+		TapRoom(2, 2);
+		Wait(4.8f);
 		Assert.Equal(new Color(0.1216f, 0.2431f, 0.502f, 1f), front.MaterialColor);
-		GameEvents.GameStateEvent(GameEvents.GameState.InResultScreen);
+		Assert.False(Shown("ResultHolder"));
 		Wait(1f);
+		Assert.True(Shown("ResultHolder"));
 		Assert.Equal(Color.white, front.GetComponent<MeshRenderer>().material.color);
 	}
 
@@ -38,18 +39,24 @@ public class SceneComponentTests : Play
 	}
 
 	[Fact]
-	public void ResultAndHudPiecesShowTheirNumbers()
+	public void TheMovesCounterShowsTheMovesAndAStarMeshItsState()
 	{
 		Load("Game");
 		NumberRenderer counter = Find<NumberRenderer>("MovesCounter");
-		counter.Number = 7;
-		Assert.Equal("7", counter.label.text);
+		Assert.Equal("0", counter.label.text);
+		TapRoom(0, 1);
+		Wait(1f);
+		Assert.Equal("1", counter.label.text);
 		Assert.False(counter.numMesh.digits[0].gameObject.activeSelf);
-		Assert.Equal(new Vector2(0.7f, 0f), counter.numMesh.digits[1].material.GetTextureOffset("_MainTex"));
+		Assert.Equal(new Vector2(0.1f, 0f), counter.numMesh.digits[1].material.GetTextureOffset("_MainTex"));
+		Key(KeyCode.R);
+		Assert.Equal(0, counter.Number);
 
-		TapRoom(2, 2);
-		Wait(4f);
-		StarMesh star = Find<StarMesh>("StarMesh");
+		StarMesh star = new GameObject("StarMesh", typeof(Image)).AddComponent<StarMesh>();
+		star.starImage = star.GetComponent<Image>();
+		star.fullStar = new Sprite { name = "FullStar" };
+		star.fullStarMesh = new GameObject("FullStarMesh");
+		star.emptyStarMesh = new GameObject("EmptyStarMesh");
 		star.isFull = true;
 		Assert.Equal("FullStar", star.starImage.sprite.name);
 		Assert.True(star.fullStarMesh.activeSelf);
@@ -77,5 +84,9 @@ public class SceneComponentTests : Play
 		Assert.NotEqual(position, background.localPosition);
 		Click("PressStart");
 		Assert.Equal("5", Text("TotalStars"));
+		Vector2 badge = Find<StarHolder>("StarHolder").GetComponent<RectTransform>().anchoredPosition;
+		Click("Settings");
+		Click("SettingsClose");
+		Assert.Equal(badge, Find<StarHolder>("StarHolder").GetComponent<RectTransform>().anchoredPosition);
 	}
 }
