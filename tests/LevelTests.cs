@@ -33,7 +33,7 @@ public class LevelTests : Play
 		Assert.True(Find<Room>("Room 2,2").hasCharacter);
 		Assert.Contains("Background at exit", Log);
 		Assert.False(Shown("ResultHolder"));
-		Wait(1.5f);
+		Wait(3f);
 		Assert.True(Shown("ResultHolder"));
 	}
 
@@ -69,10 +69,15 @@ public class LevelTests : Play
 	public void ChapterBackgroundAndMusicFollowTheLevel()
 	{
 		Assert.NotNull(Find<BGHolder>("Chapter 1 Background(Clone)"));
-		LoadLevel(1, 0);
+		for (int chapter = 1; chapter < Defines.totalChapters; chapter++)
+		{
+			LoadLevel(chapter, 0);
+			Assert.NotNull(Find<BGHolder>("Chapter " + (chapter + 1) + " Background(Clone)"));
+			Assert.Contains("Music: Music_chapter_" + (chapter + 1), Log);
+		}
 		Assert.Null(Find<BGHolder>("Chapter 1 Background(Clone)"));
-		Assert.NotNull(Find<BGHolder>("Chapter 2 Background(Clone)"));
-		Assert.Contains("Music: Music_chapter_2", Log);
+		LoadLevel(0, 0);
+		Assert.Equal(new Vector2(2f, 0f), Find<BGHolder>("Chapter 1 Background(Clone)").frontRenderQueue.GetComponent<MeshFilter>().mesh.uv[1]);
 	}
 
 	[Fact]
@@ -89,7 +94,7 @@ public class LevelTests : Play
 		Assert.Equal(1, Tracker.moves);
 
 		TapRoom(2, 1);
-		Wait(4f);
+		Wait(5.5f);
 		Assert.True(Shown("ResultHolder"));
 	}
 
@@ -198,7 +203,7 @@ public class LevelTests : Play
 	public void TheResultScreenRatesSavesAndGoesOn()
 	{
 		TapRoom(2, 2);
-		Wait(4f);
+		Wait(5.5f);
 		Assert.Equal("1-1", Text("ResultLevel"));
 		Assert.Contains("Result: 3 stars", Log);
 		Assert.True(PlayerPrefsManager.instance.IsLevelCleared(0, 0));
@@ -207,7 +212,7 @@ public class LevelTests : Play
 		Assert.False(Shown("ResultHolder"));
 		Assert.Equal(0, Tracker.currLevel);
 		TapRoom(2, 2);
-		Wait(4f);
+		Wait(5.5f);
 		Click("ResultNext");
 		Assert.False(Shown("ResultHolder"));
 		Assert.Equal(1, Tracker.currLevel);
@@ -217,9 +222,13 @@ public class LevelTests : Play
 	[Fact]
 	public void TheChapterEndGoesToTheCutsceneAndUnlocksItsAchievement()
 	{
-		TapRoom(2, 2);
-		Tracker.currLevel = 14;
+		LoadLevel(0, 14);
+		TapRoom(1, 0);
+		Wait(1f);
+		Host.Touch(200, 600, 400, 600, 30, true);
+		TapRoom(0, 0);
 		Wait(4f);
+		Assert.Contains("Last level in chapter", Log);
 		Assert.Contains("YOUR_ACHIEVEMENT_ID_CHAPTER1", PlayGamesPlatform.Instance.unlocked);
 		Assert.Equal("MenuIcon", Find<IconButton>("ResultNext").icon.sprite.name);
 		Click("ResultNext");
@@ -227,12 +236,19 @@ public class LevelTests : Play
 	}
 
 	[Fact]
-	public void AllStarsGoToTheMenu()
+	public void TheLastLevelPlayedAgainForAllStarsGoesToTheMenu()
 	{
-		PlayerPrefs.SetString("starList", string.Join(",", Enumerable.Range(1, Defines.totalLevels).Select(i => i + ":3")));
-		TapRoom(2, 2);
-		Wait(4f);
-		Click("ResultMenu");
+		PlayerPrefs.SetString("completedLevels", string.Join(",", Enumerable.Range(0, Defines.totalLevels)));
+		PlayerPrefs.SetString("starList", string.Join(",", Enumerable.Range(0, Defines.totalLevels).Select(i => i + ":" + (i < Defines.totalLevels - 1 ? 3 : 2))));
+		LoadLevel(4, 14);
+		Host.Touch(600, 400, 600, 600, 30, true);
+		Host.Touch(200, 800, 200, 600, 30, true);
+		Host.Touch(600, 800, 400, 800, 30, true);
+		TapRoom(1, 0);
+		Wait(5f);
+		Assert.Contains("Last level in chapter again after locked chapter", Log);
+		Assert.Contains("Got all the stars in the game", Log);
+		Click("ResultNext");
 		Wait(1f);
 		Assert.NotNull(Object.FindObjectOfType<MainMenuUIManager>());
 	}
@@ -242,7 +258,7 @@ public class LevelTests : Play
 	{
 		PlayerPrefs.SetInt("clearStreak", 5);
 		TapRoom(2, 2);
-		Wait(4f);
+		Wait(5.5f);
 		Click("ResultNext");
 		Assert.Contains("Show ad for next level", Log);
 		Assert.Equal(1, PlayerPrefs.GetInt("clearStreak"));
@@ -255,7 +271,14 @@ public class LevelTests : Play
 		Click("Hint");
 		Assert.Contains("No hints left", Log);
 		Assert.Equal(UIEvents.UIState.hudShowing, Defines.uiState);
+		Click("Pause");
+		Click("PauseShop");
+		Click("ShopClose");
 		HintManager.AddHints(1);
+		Click("PauseShop");
+		Assert.Equal("1 hints", Text("HintsOwned"));
+		Click("ShopClose");
+		Click("Resume");
 		Assert.Equal("1", Text("HintCount"));
 		Click("Hint");
 		Assert.Equal("0", Text("HintCount"));

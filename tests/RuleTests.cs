@@ -79,18 +79,18 @@ public class RuleTests : Play
 	public void TheNextLevelIsAvailableOnlyAfterAClearAndWhileTheFileHasOne()
 	{
 		Assert.False(PlayerPrefsManager.instance.IsNextLevelAvailable(0, 0));
-		PlayerPrefs.SetString("completedLevels", "0,15");
+		PlayerPrefs.SetString("completedLevels", "0,74");
 		Assert.True(PlayerPrefsManager.instance.IsNextLevelAvailable(0, 0));
-		Assert.False(PlayerPrefsManager.instance.IsNextLevelAvailable(1, 0));
+		Assert.False(PlayerPrefsManager.instance.IsNextLevelAvailable(4, 14));
 	}
 
 	[Fact]
 	public void AnUnknownLevelFailsToLoadAndTheLevelStays()
 	{
 		Load("Game");
-		SystemEvents.LoadLevelEvent(4, 9);
+		SystemEvents.LoadLevelEvent(5, 0);
 		Wait(0.5f);
-		Assert.Contains("No level 5-10 in the level file", Log);
+		Assert.Contains("No level 6-1 in the level file", Log);
 		Assert.Equal(0, TrackingManager.tracker.currChapter);
 		Assert.NotNull(Object.FindObjectOfType<Character>());
 	}
