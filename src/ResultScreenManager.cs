@@ -61,6 +61,10 @@ public class ResultScreenManager : MonoBehaviour {
         // Show result screen
         if (resultScreenShowing)
         {
+            nextGoesToMainMenu = false;
+            nextGoesToCutscene = false;
+            nextLevelButton.UpdateIcon(1);
+
             if (ShouldWatchAd())
             {
                 // Preloaded here so the ad may be ready when a button is pressed.
@@ -215,8 +219,7 @@ public class ResultScreenManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Route order: plain next level, else menu, else cutscene; the flags are never cleared in this
-    /// class.
+    /// Route order: plain next level, else menu, else cutscene.
     /// </summary>
     public void LoadNextLevel()
     {

@@ -236,18 +236,25 @@ public class LevelTests : Play
 	}
 
 	[Fact]
-	public void TheLastLevelPlayedAgainForAllStarsGoesToTheMenu()
+	public void TheLastLevelGoesToItsCutsceneAndPlayedAgainWithAllStarsToTheMenu()
 	{
-		PlayerPrefs.SetString("completedLevels", string.Join(",", Enumerable.Range(0, Defines.totalLevels)));
-		PlayerPrefs.SetString("starList", string.Join(",", Enumerable.Range(0, Defines.totalLevels).Select(i => i + ":" + (i < Defines.totalLevels - 1 ? 3 : 2))));
+		PlayerPrefs.SetString("completedLevels", string.Join(",", Enumerable.Range(0, Defines.totalLevels - 1)));
+		PlayerPrefs.SetString("starList", string.Join(",", Enumerable.Range(0, Defines.totalLevels - 1).Select(i => i + ":3")));
 		LoadLevel(4, 14);
-		Host.Touch(600, 400, 600, 600, 30, true);
-		Host.Touch(200, 800, 200, 600, 30, true);
-		Host.Touch(600, 800, 400, 800, 30, true);
-		TapRoom(1, 0);
-		Wait(5f);
-		Assert.Contains("Last level in chapter again after locked chapter", Log);
+		void Clear()
+		{
+			Host.Touch(600, 400, 600, 600, 30, true);
+			Host.Touch(200, 800, 200, 600, 30, true);
+			Host.Touch(600, 800, 400, 800, 30, true);
+			TapRoom(1, 0);
+			Wait(5f);
+		}
+		Clear();
+		Assert.Contains("YOUR_ACHIEVEMENT_ID_CHAPTER5", PlayGamesPlatform.Instance.unlocked);
 		Assert.Contains("Got all the stars in the game", Log);
+		Click("ResultReset");
+		Clear();
+		Assert.Contains("Last level in chapter again after locked chapter", Log);
 		Click("ResultNext");
 		Wait(1f);
 		Assert.NotNull(Object.FindObjectOfType<MainMenuUIManager>());
