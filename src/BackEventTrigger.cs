@@ -17,6 +17,7 @@ public class BackEventTrigger : MonoBehaviour
 		if(button == null)
 		{
 			Debug.LogWarning("No button component found", this);
+			enabled = false;
 			return;
 		}
 	}

@@ -99,6 +99,7 @@ public class Character : MonoBehaviour
 		// unchanged.
 		if (currentPath == null)
 		{
+			undoMoves = false;
 			return;
 		}
 
@@ -110,6 +111,7 @@ public class Character : MonoBehaviour
 			Debug.Log("Wrong room !");
 			SoundManager.PlaySFXClip("Hint_wrong_char_move", 1f);
 			characterAnimation.RunHintError();
+			undoMoves = false;
 			return;
 		}
 

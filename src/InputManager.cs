@@ -156,7 +156,7 @@ public class InputManager : MonoBehaviour
         //Mouse is down / finger landed
         if(Input.touchCount > 0 && Input.GetTouch(0).phase ==  TouchPhase.Began || Input.GetMouseButtonDown(0))
         {
-          Vector3 pos = new Vector3(Input.GetTouch(0).position.x, Input.GetTouch(0).position.y, 3f);
+          Vector3 pos = Input.touchCount > 0 ? new Vector3(Input.GetTouch(0).position.x, Input.GetTouch(0).position.y, 3f) : new Vector3(Input.mousePosition.x, Input.mousePosition.y, 3f);
           Ray ray = Camera.main.ScreenPointToRay(pos);
           
           RaycastHit hit;
@@ -240,7 +240,7 @@ public class InputManager : MonoBehaviour
         //Is draggin - Check thresholds
         if(isTouching)
         {
-          Vector3 touchPos = new Vector3(Input.GetTouch(0).position.x, Input.GetTouch(0).position.y, 3f);
+          Vector3 touchPos = Input.touchCount > 0 ? new Vector3(Input.GetTouch(0).position.x, Input.GetTouch(0).position.y, 3f) : new Vector3(Input.mousePosition.x, Input.mousePosition.y, 3f);
           dragDelta = Camera.main.ScreenToWorldPoint(touchPos) - dragStart;
           
           dragSpeed = dragDelta - lastDragDelta;

@@ -116,7 +116,7 @@ public class MainMenuStartScreen : MonoBehaviour {
 	}
 
 	public void Show(bool instant = true) {
-		GO.SetActive(true);
+		gameObject.SetActive(true);
 
 		if (instant) {
 			logo.color = Color.white;
@@ -131,7 +131,7 @@ public class MainMenuStartScreen : MonoBehaviour {
 		KillTweens();
 
 		if (instant) {
-			GO.SetActive(false);
+			gameObject.SetActive(false);
 		} else {
 			PressStartZoomOut(0.4f);
 		}

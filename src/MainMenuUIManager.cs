@@ -94,14 +94,12 @@ public class MainMenuUIManager : MonoBehaviour {
 	public void HideSettings() {
 		SettingsScreen.Hide();
 		settingsButton.SetActive(true);
+		MainMenuEvents.BlockInputEvent(false, "ShowSettings", "Hide Settings");
 
-		// On the title screen input is not unblocked here, so the block set in ShowSettings stays
-		// in place.
 		if (currState == MainMenuEvents.MainMenuState.PressStart) {
 			StartScreen.Show(true);
 		} else {
 			ShowHud();
-			MainMenuEvents.BlockInputEvent(false, "ShowSettings", "Hide Settings");
 		}
 	}
 

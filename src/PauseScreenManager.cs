@@ -102,10 +102,10 @@ public class PauseScreenManager : MonoBehaviour {
 
 			storeMenuPanel.Hide(0f);
 			pauseMenuPanel.Show();
-			// This is added on every showing and removed only in the else branch, so two showings
-			// in a row without a close add two handlers.
+			GameEvents.escapePressedEvent -= GoBack;
 			GameEvents.escapePressedEvent += GoBack;
 		} else if (currState == UIEvents.UIState.storeScreenShowing) {
+			buttonPressed = false;
 			Time.timeScale = 0;
 			analyticsManager.StartStoreTracking();
 
@@ -114,6 +114,7 @@ public class PauseScreenManager : MonoBehaviour {
 
 			pauseMenuPanel.Hide(0f);
 			storeMenuPanel.Show();
+			GameEvents.escapePressedEvent -= GoBack;
 			GameEvents.escapePressedEvent += GoBack;
 		} else {
 			pauseHider.fadeImage = false;
@@ -131,8 +132,8 @@ public class PauseScreenManager : MonoBehaviour {
 	}
 
 	public void ResetLevel() {
-		// The flag is reset only when the pause menu is shown again. This stops double taps from
-		// firing two level changes.
+		// The flag is reset only when the pause menu or the store is shown again. This stops double
+		// taps from firing two level changes.
 		if (buttonPressed) {
 			return;
 		}

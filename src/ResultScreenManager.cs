@@ -367,7 +367,7 @@ public class ResultScreenManager : MonoBehaviour {
         {
             PlayerPrefsManager.instance.ResetClearStreak();
         }
-        BackToMainMenu(false);
+        BackToMainMenu(true);
     }
 
     /// <summary>

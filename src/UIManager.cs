@@ -45,6 +45,7 @@ public class UIManager : MonoBehaviour
 		{
 			case GameEvents.GameState.Playing:
 				UIEvents.UIStateEvent(UIEvents.UIState.hudShowing);
+				InputEvents.BlockInputEvent(false, "UIManager", "HandleGameStateEvent :: " + state);
 			break;
 
 			case GameEvents.GameState.Paused:
@@ -66,7 +67,6 @@ public class UIManager : MonoBehaviour
 				InputEvents.BlockInputEvent(true, "UIManager", "HandleGameStateEvent :: GameState.EditMode");
 			break;
 		}
-		InputEvents.BlockInputEvent(false, "UIManager", "HandleGameStateEvent :: " + state);
 	}
 
 	void HandleMovesUpdatedEvent(int moves, bool atExit, bool reset)

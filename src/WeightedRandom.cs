@@ -22,7 +22,7 @@ public class WeightedRandom
 		int value = Mathf.RoundToInt(maxValue * WeightedRandom.GetFloat(curve));
 		if(IsRepeated(value, repeats))
 		{
-			value = Get(curve, maxValue, repeats);
+			return Get(curve, maxValue, repeats);
 		}
 		
 		AddToHistory(value);
@@ -39,18 +39,19 @@ public class WeightedRandom
 		}
 
 		float sample = GetFloat(probabilities);
+		int value = probabilities.Length - 1;
 		for (int i = 0; i < probabilities.Length; i++) 
 		{
 			if (sample < probabilities[i]) 
 			{
-				return i;
+				value = i;
+				break;
 			}
 			sample -= probabilities[i];
 		}
-		int value = probabilities.Length - 1;
 		if(IsRepeated(value, repeats))
 		{
-			value = Get(probabilities, maxValue, repeats);
+			return Get(probabilities, maxValue, repeats);
 		}
 		AddToHistory(value);
 

@@ -701,11 +701,13 @@ namespace UnityEngine {
 	public static class Input {
 		static readonly List<Touch> touches = new List<Touch>();
 		static readonly HashSet<KeyCode> down = new HashSet<KeyCode>(), held = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+		static bool mouseDown, mouseHeld, mouseUp;
 
 		public static int touchCount { get { return touches.Count; } }
 		public static Touch GetTouch(int index) { return touches[index]; }
-		public static bool GetMouseButtonDown(int button) { return false; }
-		public static bool GetMouseButtonUp(int button) { return false; }
+		public static Vector3 mousePosition { get; private set; }
+		public static bool GetMouseButtonDown(int button) { return mouseDown; }
+		public static bool GetMouseButtonUp(int button) { return mouseUp; }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 		public static bool GetKey(KeyCode key) { return held.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
@@ -714,6 +716,14 @@ namespace UnityEngine {
 		public static void SetTouch(Vector2 position, TouchPhase phase) {
 			touches.Clear();
 			touches.Add(new Touch { position = position, phase = phase });
+		}
+
+		/// <summary>Moves the mouse and holds or lets go of its one button for the next frame.</summary>
+		public static void SetMouse(Vector3 position, bool pressed) {
+			mousePosition = position;
+			mouseDown = pressed && !mouseHeld;
+			mouseUp = !pressed && mouseHeld;
+			mouseHeld = pressed;
 		}
 
 		public static void PressKey(KeyCode key) {
@@ -728,6 +738,7 @@ namespace UnityEngine {
 
 		internal static void EndFrame() {
 			if (touches.Count > 0 && touches[0].phase == TouchPhase.Ended) touches.Clear();
+			mouseDown = mouseUp = false;
 			down.Clear();
 			up.Clear();
 		}

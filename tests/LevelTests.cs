@@ -45,6 +45,10 @@ public class LevelTests : Play
 		Wait(3f);
 		Assert.Equal(0, Tracker.moves);
 		Assert.Equal("Rs DL - / UD - RL / - Ue -", Grid);
+		InputEvents.UndoCharacterMoveEvent(Find<Room>("Room 2,1"));
+		TapRoom(0, 1);
+		Wait(1.5f);
+		Assert.Equal(1, Tracker.moves);
 	}
 
 	[Fact]
@@ -104,6 +108,12 @@ public class LevelTests : Play
 		LoadLevel(0, 1);
 		Host.Touch(600, 600, 600, 640, 4, false);
 		Assert.Equal("Rs DL RL / UD - - / - Ue -", Grid);
+		for (int i = 0; i <= 30; i++)
+		{
+			Input.SetMouse(new Vector3(600, 800 - 200 * i / 30f, 0), i < 30);
+			Engine.Frame(Host.Frame);
+		}
+		Assert.Equal("Rs DL - / UD - RL / - Ue -", Grid);
 	}
 
 	[Fact]
@@ -159,8 +169,10 @@ public class LevelTests : Play
 	[Fact]
 	public void PauseFreezesTimeAndEscapeResumes()
 	{
+		InputManager input = Object.FindObjectOfType<InputManager>();
 		Click("Pause");
 		Assert.Equal(0f, Time.timeScale);
+		Assert.True(input.GetActiveBlockers().ContainsKey("UIManager"));
 		Assert.Equal("1-1", Text("PauseLevel"));
 		Assert.True(Find<IconButton>("Previous").Disabled);
 		Assert.True(Find<IconButton>("Next").Disabled);
@@ -173,6 +185,12 @@ public class LevelTests : Play
 		Key(KeyCode.Escape);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.False(Shown("PausePanel"));
+		Assert.False(input.GetActiveBlockers().ContainsKey("UIManager"));
+
+		UIEvents.UIStateEvent(UIEvents.UIState.storeScreenShowing);
+		Assert.Equal(0f, Time.timeScale);
+		Find<PauseScreenManager>("PauseMenu").ClosePauseMenu();
+		Assert.Equal(1f, Time.timeScale);
 	}
 
 	[Fact]

@@ -23,6 +23,16 @@ public class MenuTests : Play
 
 		Assert.True(Shown("HUD"));
 		Assert.False(Shown("StartScreen"));
+
+		GameObject title = new GameObject("Title", typeof(RectTransform));
+		title.SetActive(false);
+		MainMenuStartScreen notAwake = title.AddComponent<MainMenuStartScreen>();
+		notAwake.logo = title.AddComponent<Image>();
+		notAwake.touchToStartText = title.AddComponent<Text>();
+		notAwake.Hide(true);
+		notAwake.Show(true);
+		Assert.True(title.activeSelf);
+		Assert.Equal(Color.white, notAwake.logo.color);
 	}
 
 	[Fact]
@@ -61,11 +71,17 @@ public class MenuTests : Play
 	[Fact]
 	public void SettingsFromTheTitleGoBackToTheTitle()
 	{
+		bool blocked = false;
+		MainMenuEvents.BlockInputEventHandler watch = (isBlocked, identifier, message) => blocked = identifier == "ShowSettings" ? isBlocked : blocked;
+		MainMenuEvents.blockInputEvent += watch;
 		Click("Settings");
 		Assert.False(Shown("StartScreen"));
+		Assert.True(blocked);
 		Click("SettingsClose");
+		MainMenuEvents.blockInputEvent -= watch;
 		Assert.True(Shown("PressStart"));
 		Assert.False(Shown("HUD"));
+		Assert.False(blocked);
 	}
 
 	[Fact]

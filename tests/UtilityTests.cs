@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -25,6 +26,18 @@ public class UtilityTests : Play
 		Assert.Equal("1,2,3", plain);
 		Assert.False(Encryption.TryDecrypt(string.Empty, "password", out plain));
 		Assert.False(Encryption.TryDecrypt("not base64!", "password", out plain));
+
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("") { NumberFormat = { NumberDecimalSeparator = "," } };
+		try
+		{
+			Assert.True(Encryption.TryDecrypt(Encryption.Encrypt(new[] { 1.5f, 2.25f }, "password"), "password", out plain));
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
+		Assert.Equal("1.5,2.25", plain);
 	}
 
 	[Fact]
@@ -37,6 +50,13 @@ public class UtilityTests : Play
 		Assert.Equal(0, random.Get(half, 0));
 		Assert.Equal(2, random.Get(half, 4, 0));
 		Assert.Equal(2, random.Get(half, 4, 0));
+		int last = random.Get(new[] { 1f, 1f }, 1, 0);
+		for (int i = 0; i < 10; i++)
+		{
+			int next = random.Get(new[] { 1f, 1f }, 1, 0);
+			Assert.NotEqual(last, next);
+			last = next;
+		}
 	}
 
 	[Fact]
