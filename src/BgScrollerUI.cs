@@ -4,7 +4,7 @@ public class BgScrollerUI : MonoBehaviour
 {
 	public float scrollSpeed;
 	public RectTransform childImage;
-	private float tileSizeZ; 
+	private float tileSize; 
 	private Vector3 startPosition;
 	private Transform TR;            
 	private GameObject GO;
@@ -23,7 +23,7 @@ public class BgScrollerUI : MonoBehaviour
 		var newSize = currSizeDelta * ratio;
 		rect.sizeDelta = newSize;
 
-		tileSizeZ = newSize.x;
+		tileSize = newSize.x;
 		childImage.sizeDelta = newSize;
 		childImage.localPosition = new Vector3(-newSize.x, 0f, 0f);
 
@@ -34,7 +34,7 @@ public class BgScrollerUI : MonoBehaviour
 	{
 		if(GO.activeInHierarchy)
 		{
-			float newPosition = Mathf.Repeat(Time.time * scrollSpeed, tileSizeZ);
+			float newPosition = Mathf.Repeat(Time.time * scrollSpeed, tileSize);
 			TR.localPosition = startPosition + (Vector3.right * newPosition);
 		}
 	}

@@ -30,7 +30,7 @@ public class ChapterHandler: MonoBehaviour {
             if(newChapter != currChapter) {
                 currChapter = newChapter;
                 UpdateBackground();
-                UpgradeAudio();
+                UpdateAudio();
             }
         }
 
@@ -65,7 +65,7 @@ public class ChapterHandler: MonoBehaviour {
         return currBackground.GetComponent<BGHolder>();
     }
 
-    void UpgradeAudio() {
+    void UpdateAudio() {
         soundManager.SetChapter(currChapter);
     }
 }

@@ -568,7 +568,7 @@ public class MainMenuEvents : MonoBehaviour
     /// data is null whenever the caller omits it, so listeners must handle a null Hashtable. time
     /// defaults to 0.
     /// </summary>
-    public delegate void MainMenuStateEventHandler(MainMenuState gameState, float time = 0, Hashtable data = null);
+    public delegate void MainMenuStateEventHandler(MainMenuState state, float time = 0, Hashtable data = null);
 
     /// <summary>
     /// None is the last member (4), not the first, so a default-initialised MainMenuState is
@@ -583,10 +583,10 @@ public class MainMenuEvents : MonoBehaviour
         None,        
     }
 
-    public static void MainMenuStateEvent(MainMenuState gameState, float time = 0, Hashtable data = null)
+    public static void MainMenuStateEvent(MainMenuState state, float time = 0, Hashtable data = null)
     {
         if (mainMenuStateEvent != null)
-            mainMenuStateEvent(gameState, time, data);
+            mainMenuStateEvent(state, time, data);
     }
 
     // AllLevelsBuilt Event
