@@ -70,11 +70,7 @@ public class GameServicesManager : MonoBehaviour
 	/// <param name="id">Identifier.</param>
 	public void UnlockAchievement(WSAchievements id)
 	{		
-		string str = string.Empty;
-		
-		str = AndroidIDs[(int)id];
-		
-		UnlockAchievement(str);
+		UnlockAchievement(AndroidIDs[(int)id]);
 	}
 	
 	/// <summary>

@@ -29,7 +29,7 @@ public class ObjectPooler : MonoBehaviour
 
 			for (int j = 0; j < pooledObject.pooledAmount; j++) 
 			{
-				GameObject newObject = Instantiate(pooledObject.pooledObject) as GameObject;
+				GameObject newObject = Instantiate(pooledObject.pooledObject);
 				newObject.name += "_" + j;
 				newObject.SetActive(false);
 				pooledObject.pooledObjects.Add(newObject);
@@ -68,7 +68,7 @@ public class ObjectPooler : MonoBehaviour
 
 		if (pooledObject.willGrow)
 		{
-			GameObject newObject = Instantiate(pooledObject.pooledObject) as GameObject;
+			GameObject newObject = Instantiate(pooledObject.pooledObject);
 			newObject.SetActive(false);
 			pooledObject.pooledObjects.Add(newObject);
 			pooledObject.pooledAmount = pooledObject.pooledObjects.Count;

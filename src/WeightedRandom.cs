@@ -138,8 +138,7 @@ public class WeightedRandom
 
 	public static int GetInt(AnimationCurve curve, int maxValue = 1)
 	{
-		int value = Mathf.RoundToInt(maxValue * WeightedRandom.GetFloat(curve));
-		return value;
+		return Mathf.RoundToInt(maxValue * WeightedRandom.GetFloat(curve));
 	}
 
 	public static float GetFloat(AnimationCurve curve)
