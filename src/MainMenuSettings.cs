@@ -42,9 +42,7 @@ public class MainMenuSettings : MonoBehaviour {
 		// A stored value of 0 means not muted, so the toggle shows "on" when the key is absent.
 		musicToggleButton.DirtyToggled = PlayerPrefs.GetInt("musicMuted") == 0;
 		sfxToggleButton.DirtyToggled = PlayerPrefs.GetInt("sfxMuted") == 0;
-		// Quality level 2 is treated as the high setting. This must agree with what
-		// QualityManager.SetQuality picks.
-		qualityToggleButton.DirtyToggled = QualitySettings.GetQualityLevel() == 2;
+		qualityToggleButton.DirtyToggled = QualityManager.qualityState == QualityManager.QualityState.high;
 	}
 
 	#endregion

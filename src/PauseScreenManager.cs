@@ -50,7 +50,7 @@ public class PauseScreenManager : MonoBehaviour {
 	void Start () {
 		musicToggleButton.DirtyToggled = PlayerPrefs.GetInt("musicMuted") == 0;
 		sfxToggleButton.DirtyToggled = PlayerPrefs.GetInt("sfxMuted") == 0;
-		qualityToggleButton.DirtyToggled = QualitySettings.GetQualityLevel() == 2;
+		qualityToggleButton.DirtyToggled = QualityManager.qualityState == QualityManager.QualityState.high;
 
 		debugScreenHolder.SetActive(false);
 		shopHolder.SetActive(false);

@@ -111,7 +111,7 @@ public class ResultScreenManager : MonoBehaviour {
             }
 
             // check cutscene
-            if (TrackingManager.tracker.currLevel == 14)
+            if (TrackingManager.tracker.currLevel == Defines.levelsPerChapters - 1)
             {
                 if (!PlayerPrefsManager.instance.IsLevelCleared(TrackingManager.tracker.currChapter, TrackingManager.tracker.currLevel))
                 {
